@@ -32,7 +32,7 @@ namespace DXFLibrary
 			}
 			set
 			{
-                AddReplace(8, s);
+                AddReplace(8, value);
 			}
 		}
 	}

@@ -49,4 +49,16 @@ namespace DXFLibrary
             this.elements.Add(b);
         }
     }
+    public class Entities : Section
+    {
+        public Entities()
+            : base("ENTITIES")
+        {
+        }
+
+        public void AddEntity(Entity e)
+        {
+            AddElement(e);
+        }
+    }
 }

@@ -39,6 +39,7 @@ namespace directPacking
         public OnePacking(Order order, List<evolveNode> evolvedBlocks, Stock stock)
         {
             this.stocks.Clear();
+            this.blocks = evolvedBlocks;
             foreach (Polygon p in order.polygonList)
                 this.polygonList.Add(p.getCopy(false));//Polygon列表
             this.stock_type = stock;
@@ -231,30 +232,30 @@ namespace directPacking
             // Files are numbered from 1 in stock order. With no stocks, neither folder is created.
             for (int i = 0; i < this.stocks.Count; i++)
             {
-                Directory.CreateDirectory(path + "\\排样图");
-                Directory.CreateDirectory(path + "\\切割图");
-                this.stocks[i].getCutPage().Save(path + "\\切割图\\" + (i + 1).ToString() + ".bmp");
-                this.stocks[i].getPage().Save(path + "\\排样图\\" + (i + 1).ToString() + ".bmp");
+                Directory.CreateDirectory(path + "/排样图");
+                Directory.CreateDirectory(path + "/切割图");
+                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".bmp");
+                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".bmp");
             }
         }
         public void savePackingJPG(string path)
         {
             for (int i = 0; i < this.stocks.Count; i++)
             {
-                Directory.CreateDirectory(path + "\\排样图");
-                Directory.CreateDirectory(path + "\\切割图");
-                this.stocks[i].getCutPage().Save(path + "\\切割图\\" + (i + 1).ToString() + ".jpg");
-                this.stocks[i].getPage().Save(path + "\\排样图\\" + (i + 1).ToString() + ".jpg");
+                Directory.CreateDirectory(path + "/排样图");
+                Directory.CreateDirectory(path + "/切割图");
+                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".jpg");
+                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".jpg");
             }
         }
         public void savePackingPNG(string path)
         {
             for (int i = 0; i < this.stocks.Count; i++)
             {
-                Directory.CreateDirectory(path + "\\排样图");
-                Directory.CreateDirectory(path + "\\切割图");
-                this.stocks[i].getCutPage().Save(path + "\\切割图\\" + (i + 1).ToString() + ".png");
-                this.stocks[i].getPage().Save(path + "\\排样图\\" + (i + 1).ToString() + ".png");
+                Directory.CreateDirectory(path + "/排样图");
+                Directory.CreateDirectory(path + "/切割图");
+                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".png");
+                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".png");
             }
         }
         public int polyOfStocks()

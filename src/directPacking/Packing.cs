@@ -155,30 +155,30 @@ namespace directPacking
             // Files are numbered from 1 in stock order. With no stocks, neither folder is created.
             for (int i = 0; i < this.stocks.Count; i++)
             {
-                Directory.CreateDirectory(path + "\\排样图");
-                Directory.CreateDirectory(path + "\\切割图");
-                this.stocks[i].getCutPage().Save(path + "\\切割图\\" + (i + 1).ToString() + ".bmp");
-                this.stocks[i].getPage().Save(path + "\\排样图\\" + (i + 1).ToString() + ".bmp");
+                Directory.CreateDirectory(path + "/排样图");
+                Directory.CreateDirectory(path + "/切割图");
+                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".bmp");
+                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".bmp");
             }
         }
         public void savePackingJPG(string path)
         {
             for (int i = 0; i < this.stocks.Count; i++)
             {
-                Directory.CreateDirectory(path + "\\排样图");
-                Directory.CreateDirectory(path + "\\切割图");
-                this.stocks[i].getCutPage().Save(path + "\\切割图\\" + (i + 1).ToString() + ".jpg");
-                this.stocks[i].getPage().Save(path + "\\排样图\\" + (i + 1).ToString() + ".jpg");
+                Directory.CreateDirectory(path + "/排样图");
+                Directory.CreateDirectory(path + "/切割图");
+                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".jpg");
+                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".jpg");
             }
         }
         public void savePackingPNG(string path)
         {
             for (int i = 0; i < this.stocks.Count; i++)
             {
-                Directory.CreateDirectory(path + "\\排样图");
-                Directory.CreateDirectory(path + "\\切割图");
-                this.stocks[i].getCutPage().Save(path + "\\切割图\\" + (i + 1).ToString() + ".png");
-                this.stocks[i].getPage().Save(path + "\\排样图\\" + (i + 1).ToString() + ".png");
+                Directory.CreateDirectory(path + "/排样图");
+                Directory.CreateDirectory(path + "/切割图");
+                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".png");
+                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".png");
             }
         }
     }

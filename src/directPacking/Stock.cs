@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using myMath;
 using System.Drawing.Drawing2D;
 
 namespace directPacking

@@ -380,7 +380,7 @@ namespace directPacking
                 // the 1-based number of the page just finished.
                 if (i != 0 && i % 15 == 0)
                 {
-                    pic.Save(pathName + "\\polygon" + (i / 15).ToString() + ".png");
+                    pic.Save(pathName + "/polygon" + (i / 15).ToString() + ".png");
                     pic = new Bitmap(1240, 1754);
                     g = Graphics.FromImage(pic);
                     g.Clear(Colors.color5);
@@ -402,7 +402,7 @@ namespace directPacking
             }
             // Names the last page: 31 parts give pages 1 and 2 inside the loop and 30 / 15 + 1 = 3
             // here.
-            pic.Save(pathName + "\\polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".png");
+            pic.Save(pathName + "/polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".png");
         }
 
         /// <summary>
@@ -421,7 +421,7 @@ namespace directPacking
             {
                 if (i != 0 && i % 15 == 0)
                 {
-                    pic.Save(pathName + "\\polygon" + (i / 15).ToString() + ".jpg");
+                    pic.Save(pathName + "/polygon" + (i / 15).ToString() + ".jpg");
                     pic = new Bitmap(1240, 1754);
                     g = Graphics.FromImage(pic);
                     g.Clear(Colors.color5);
@@ -438,7 +438,7 @@ namespace directPacking
                 g.DrawRectangle(new Pen(Color.Green, 1.0f), y,
                                  x, 300, 300);
             }
-            pic.Save(pathName + "\\polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".jpg");
+            pic.Save(pathName + "/polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".jpg");
 
         }
 
@@ -458,7 +458,7 @@ namespace directPacking
             {
                 if (i != 0 && i % 15 == 0)
                 {
-                    pic.Save(pathName + "\\polygon" + (i / 15).ToString() + ".bmp");
+                    pic.Save(pathName + "/polygon" + (i / 15).ToString() + ".bmp");
                     pic = new Bitmap(1240, 1754);
                     g = Graphics.FromImage(pic);
                     g.Clear(Colors.color5);
@@ -475,7 +475,7 @@ namespace directPacking
                 g.DrawRectangle(new Pen(Color.Green, 1.0f), y,
                                  x, 300, 300);
             }
-            pic.Save(pathName + "\\polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".bmp");
+            pic.Save(pathName + "/polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".bmp");
 
         }
 
