@@ -22,8 +22,8 @@ namespace Tests
             Assert.Equal(new[] { 4, 3, 5 }, order.polygonList.ConvertAll(p => p.point_number));
             Assert.Equal(new[] { 1, 2, 3 }, order.polygonList.ConvertAll(p => p.number));
             Assert.Equal(400000f + 120000f + 187500f, order.polygonList.Sum(p => p.area));
-            // readFromExcel turns each part to its minimum rectangle, so the last vertex of the
-            // last part is checked by the shape it closes rather than by position.
+            // readFromExcel turns each part onto its minimum rectangle, so the pentagon is checked
+            // by its size rather than by position.
             Polygon last = order.polygonList[2];
             Assert.Equal(500f, last.width, 1);
             Assert.Equal(450f, last.height, 1);

@@ -8,7 +8,7 @@ namespace DXFLibrary
         public Block(string name, string layer, double x, double y)
             : base("BLOCK")
         {
-            dataAcceptanceList.AddRange(new int[] { 5, 102, 330, 100, 8, 2, 70, 10, 20, 30, 3, 1, 4 });
+            dataAcceptanceList.AddRange(new int[] { 5, 8, 2, 70, 10, 20 });
             AddData(8, layer);
             AddData(2, name);
             AddData(70, (short)0);

@@ -8,7 +8,7 @@ namespace DXFLibrary
         public Table(string name)
             : base("TABLE")
         {
-            dataAcceptanceList.AddRange(new int[] { 2, 5, 102, 330, 100, 70 });
+            dataAcceptanceList.AddRange(new int[] { 2, 70 });
             endTag = new Data(0, "ENDTAB");
             AddData(2, name);
         }
