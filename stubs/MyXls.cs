@@ -84,7 +84,6 @@ namespace org.in2bits.MyXls
     public class Worksheet
     {
         private readonly ISheet sheet;
-        private bool isProtected;
 
         public Cells Cells;
         public Rows Rows;
@@ -106,10 +105,9 @@ namespace org.in2bits.MyXls
         /// </summary>
         public bool Protected
         {
-            get { return isProtected; }
+            get { return sheet.Protect; }
             set
             {
-                isProtected = value;
                 sheet.ProtectSheet(value ? "" : null);
             }
         }
