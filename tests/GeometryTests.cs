@@ -126,6 +126,13 @@ namespace Tests
             point triangle = new Gravity().simpleGravity(Orders.Part(2, 0, 0, 6, 0, 0, 3));
             Assert.Equal(2f, triangle.X, 4);
             Assert.Equal(1f, triangle.Y, 4);
+            point fan = new Gravity().getGravityCenter(Orders.Part(3, Orders.Rect(400, 200)));
+            Assert.Equal(200f, fan.X, 3);
+            Assert.Equal(100f, fan.Y, 3);
+            point corners = new Gravity2().getGravityCenter(new[] { new System.Drawing.Point(0, 0),
+                new System.Drawing.Point(400, 0), new System.Drawing.Point(400, 200), new System.Drawing.Point(0, 200) });
+            Assert.InRange(corners.X, 199f, 201f);
+            Assert.InRange(corners.Y, 99f, 101f);
         }
     }
 }

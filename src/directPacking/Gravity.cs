@@ -22,7 +22,7 @@ namespace directPacking
             model.points[0] = p1;
             model.points[1] = p2;
             model.points[2] = p3;
-            model.refresh();
+            model.setArea();
             return model.area;
         }
 
@@ -148,7 +148,7 @@ namespace directPacking
             model.points[0] =new point((float)p1.X,(float)p1.Y) ;
             model.points[1] = new point((float)p2.X, (float)p2.Y);
             model.points[2] = new point((float)p3.X, (float)p3.Y);
-            model.refresh();
+            model.setArea();
             return model.area;
         }
 
