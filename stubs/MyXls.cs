@@ -169,11 +169,11 @@ namespace org.in2bits.MyXls
         }
 
         /// <summary>
-        /// One past the number of the last row, so that rows 1 to Count - 1 hold the sheet.
+        /// The number of the last row; rows below it may be empty.
         /// </summary>
-        public int Count
+        public ushort MaxRow
         {
-            get { return sheet.LastRowNum + 2; }
+            get { return (ushort)(sheet.LastRowNum + 1); }
         }
     }
 

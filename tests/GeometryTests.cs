@@ -102,6 +102,28 @@ namespace Tests
 
             Polygon rect = new ConvexHull().getConvexed(Orders.Part(1, Orders.Rect(100, 100)), Orders.Part(2, 100, 0, 200, 0, 200, 100, 100, 100));
             Assert.Equal(4, rect.point_number);
+
+            // Two 60-sided parts: more than 100 vertices between them.
+            float[] circle = new float[120];
+            for (int i = 0; i < 60; i++)
+            {
+                circle[2 * i] = 100 + (float)(100 * Math.Cos(i * Math.PI / 30));
+                circle[2 * i + 1] = 100 + (float)(100 * Math.Sin(i * Math.PI / 30));
+            }
+            Polygon right = Orders.Part(2, circle);
+            right.move(300, 0);
+            Polygon capsule = new ConvexHull().getConvexed(Orders.Part(1, circle), right);
+            Assert.InRange(capsule.width, 499f, 500f);
+            Assert.InRange(capsule.height, 199f, 200f);
+        }
+
+        [Fact]
+        public void ExtendLineInRectThroughACorner()
+        {
+            // The line meets the right side and the top at the corner (100,0); that point is taken
+            // once and the other end is on the bottom.
+            CutLine cut = Polygon.extendLineInRect(new System.Drawing.Rectangle(0, 0, 100, 50), L(100, 0, 75, 25));
+            Assert.Equal("(100,0)-(50,50)", Text(new[] { cut }));
         }
 
         [Fact]
@@ -133,6 +155,10 @@ namespace Tests
                 new System.Drawing.Point(400, 0), new System.Drawing.Point(400, 200), new System.Drawing.Point(0, 200) });
             Assert.InRange(corners.X, 199f, 201f);
             Assert.InRange(corners.Y, 99f, 101f);
+            point third = new Gravity2().getGravityCenter(new[] { new System.Drawing.Point(0, 0),
+                new System.Drawing.Point(4, 0), new System.Drawing.Point(0, 4) });
+            Assert.Equal(4f / 3, third.X, 4);
+            Assert.Equal(4f / 3, third.Y, 4);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -69,6 +70,12 @@ namespace Tests
             Assert.All(packing.stocks, s => Assert.Equal(n, s.sumOfStocks));
             Assert.Equal(order.polygonList.Count, packing.polyOfStocks());
             Assert.InRange(packing.getUsage(), 0.1f, 1f);
+
+            // A part larger than the sheet stops the run instead of opening empty sheets forever.
+            OnePacking tooLarge = new OnePacking(Orders.Unsaved(Orders.Rect(3000, 500)), Sheet);
+            System.Threading.Tasks.Task run = System.Threading.Tasks.Task.Run(() => tooLarge.getStock());
+            AggregateException error = Assert.Throws<AggregateException>(() => run.Wait(10000));
+            Assert.IsType<InvalidOperationException>(error.InnerException);
         }
 
         [Fact]
@@ -96,6 +103,9 @@ namespace Tests
             Assert.Equal(2, Directory.GetFileSystemEntries(folder).Length);
             using (Bitmap page = new Bitmap(Path.Combine(folder, "切割图", "1.png")))
                 Assert.Equal(packing.stocks[0].getCutPage().Size, page.Size);
+            // A small page scales its fonts down to no less than one point.
+            using (Bitmap small = packing.stocks[0].getSmallPage(120, 90))
+                Assert.Equal(new Size(125, 95), small.Size);
         }
 
         [Fact]

@@ -9,10 +9,15 @@ namespace Tests
 {
     public class PicFormTests
     {
+        static void Mouse(PicForm form, string what, int x, int clicks = 1)
+        {
+            typeof(Control).GetMethod(what, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(form.pictureBox1, new object[] { new MouseEventArgs(MouseButtons.Left, clicks, x, 10, 0) });
+        }
+
         static void DoubleClickAt(PicForm form, int x)
         {
-            typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(form.pictureBox1, new object[] { new MouseEventArgs(MouseButtons.Left, 2, x, 10, 0) });
+            Mouse(form, "OnMouseDoubleClick", x, 2);
         }
 
         [Fact]
@@ -47,6 +52,14 @@ namespace Tests
                 }
 
                 Assert.Equal(new[] { 1, 2, 2, 1, 0, 0, 1, 1, 2, 2, 1, 0, 0 }, pages);
+
+                // Dragging left past the page's width twice still shows its last pixel column.
+                for (int i = 0; i < 2; i++)
+                {
+                    Mouse(form, "OnMouseDown", 30);
+                    Mouse(form, "OnMouseUp", 0);
+                }
+                Assert.Equal(new Size(1, 10), form.pictureBox1.Image.Size);
             }
         }
     }

@@ -106,19 +106,25 @@ namespace 订单排样
 
         private void pictureBox1_MouseUp(object sender, MouseEventArgs e)
         {
-            // Dragging left or up shows more of the right or bottom; offsets never go below 0.
+            // Dragging left or up shows more of the right or bottom; offsets never go below 0, and
+            // stay below the image size so at least one pixel column and row is shown.
             // Example: mapX 0, press at 300, release at 100 gives mapX 200.
             mapX = Math.Max(0, mapX + startX - e.X);
             mapY = Math.Max(0, mapY + startY - e.Y);
             // pagenumber is static, so every PicForm instance shows and pages the same index.
             Bitmap temp = Mainform.maps[pagenumber];
+            mapX = Math.Min(mapX, temp.Width - 1);
+            mapY = Math.Min(mapY, temp.Height - 1);
 
             int sizeX = Math.Max(0, temp.Width - mapX);
             int sizeY = Math.Max(0, temp.Height - mapY);
 
             // Clone returns a new bitmap each time, cut from the offset to the right and bottom
-            // edges.
+            // edges; the clone shown before it is released, a page of maps is not.
+            Image shown = pictureBox1.Image;
             pictureBox1.Image = temp.Clone(new Rectangle(mapX, mapY, sizeX, sizeY), System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            if (shown is Bitmap clone && !Mainform.maps.Contains(clone))
+                clone.Dispose();
         }
 
         /// <summary>

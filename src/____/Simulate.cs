@@ -60,7 +60,8 @@ namespace 订单排样
             // Bitmap constructor throw.
             cutmap = new Bitmap((int)stock.Width, (int)stock.Height);
             // The black background makes the yellow cut path stand out.
-            Graphics.FromImage(cutmap).Clear(System.Drawing.Color.Black);
+            using (Graphics g = Graphics.FromImage(cutmap))
+                g.Clear(System.Drawing.Color.Black);
         }
 
         public Simulate(Stock stock, bool withLayout)
@@ -75,7 +76,8 @@ namespace 订单排样
             {
                 currentStock = stock;
                 cutmap = new Bitmap((int)stock.Width, (int)stock.Height);
-                Graphics.FromImage(cutmap).Clear(System.Drawing.Color.Black);
+                using (Graphics g = Graphics.FromImage(cutmap))
+                    g.Clear(System.Drawing.Color.Black);
             }
         }
         
@@ -87,12 +89,14 @@ namespace 订单排样
             Graphics g = Graphics.FromImage(cutmap);
             g.SmoothingMode = SmoothingMode.AntiAlias;
             // The border starts at y = 1 and is 2 pixels smaller than the sheet in each direction.
-            g.DrawRectangle(new Pen(System.Drawing.Color.Green), 0f, 1f, currentStock.Width - 2, currentStock.Height - 2);
+            Pen border = new Pen(System.Drawing.Color.Green);
+            g.DrawRectangle(border, 0f, 1f, currentStock.Width - 2, currentStock.Height - 2);
+            Pen blade = new Pen(System.Drawing.Color.Yellow, 4);
 
 
             // Each cut grows from its start point. Every step redraws the segment from start to
             // the current point, first in steps of 50 units and then in finer steps near the end
-            // (10 for vertical cuts, 5 otherwise).
+            // (10 for vertical cuts, 5 otherwise), and a last step reaches the end point.
             foreach (CutLine line in currentStock.getCutlines())
             {
                 if (Functions.Vline(line))
@@ -101,38 +105,39 @@ namespace 订单排样
                     {
                         for (float y = line.start.Y; y <= line.end.Y; y += 50f)
                         {
-                            g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, line.end.X, y);
+                            g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, y);
                             // Sleep(0) gives the rest of the time slice to other ready threads
                             // without adding a fixed delay.
                             System.Threading.Thread.Sleep(0);
-                            if (ad != null) ad(cutmap);
+                            ad?.Invoke(cutmap);
                         }
                         // The fine pass restarts at the multiple of 50 at or below end.Y, but
                         // never before start.Y. Example: with start 30 and end 175, the coarse
-                        // steps draw 30, 80, 130 and the fine steps draw 150, 160, 170.
+                        // steps draw 30, 80, 130, the fine steps draw 150, 160, 170 and the last
+                        // step 175.
                         for (float y = Math.Max(line.start.Y, (int)(line.end.Y / 50) * 50); y <= line.end.Y; y += 10f)
                         {
-                            g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, line.end.X, y);
+                            g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, y);
                             System.Threading.Thread.Sleep(0);
-                            if (ad != null) ad(cutmap);
+                            ad?.Invoke(cutmap);
                         }
                     }
                     else
                     {
                         for (float y = line.start.Y; y >= line.end.Y; y -= 50f)
                         {
-                            g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, line.end.X, y);
+                            g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, y);
                             System.Threading.Thread.Sleep(0);
-                            if (ad != null) ad(cutmap);
+                            ad?.Invoke(cutmap);
                         }
                         // For a falling cut, the fine pass starts at the multiple of 50 just above
                         // end.Y. Example: with start 300 and end 75, the coarse steps reach 100,
                         // and (int)(75 / 50 + 1) * 50 = 100, so the fine steps draw 100, 90, 80.
                         for (float y = Math.Min(line.start.Y, (int)(line.end.Y / 50 + 1) * 50); y >= line.end.Y; y -= 10f)
                         {
-                            g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, line.end.X, y);
+                            g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, y);
                             System.Threading.Thread.Sleep(0);
-                            if (ad != null) ad(cutmap);
+                            ad?.Invoke(cutmap);
                         }
                     }
                 }
@@ -144,32 +149,32 @@ namespace 订单排样
                         {
                             for (float x = line.start.X; x <= line.end.X; x += 50f)
                             {
-                                g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, line.end.Y);
+                                g.DrawLine(blade, line.start.X, line.start.Y, x, line.end.Y);
                                 System.Threading.Thread.Sleep(0);
-                                if (ad != null) ad(cutmap);
+                                ad?.Invoke(cutmap);
                             }
                             // Horizontal cuts use the same two-pass scheme along X, with a fine
                             // step of 5.
                             for (float x = Math.Max(line.start.X, (int)(line.end.X / 50) * 50); x <= line.end.X; x += 5f)
                             {
-                                g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, line.end.Y);
+                                g.DrawLine(blade, line.start.X, line.start.Y, x, line.end.Y);
                                 System.Threading.Thread.Sleep(0);
-                                if (ad != null) ad(cutmap);
+                                ad?.Invoke(cutmap);
                             }
                         }
                         else
                         {
                             for (float x = line.start.X; x >= line.end.X; x -= 50f)
                             {
-                                g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, line.end.Y);
+                                g.DrawLine(blade, line.start.X, line.start.Y, x, line.end.Y);
                                 System.Threading.Thread.Sleep(0);
-                                if (ad != null) ad(cutmap);
+                                ad?.Invoke(cutmap);
                             }
                             for (float x = Math.Min(line.start.X, (int)(line.end.X / 50 + 1) * 50); x >= line.end.X; x -= 5f)
                             {
-                                g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, line.end.Y);
+                                g.DrawLine(blade, line.start.X, line.start.Y, x, line.end.Y);
                                 System.Threading.Thread.Sleep(0);
-                                if (ad != null) ad(cutmap);
+                                ad?.Invoke(cutmap);
                             }
                         }
                     }
@@ -188,16 +193,16 @@ namespace 订单排样
                                 for (float x = line.start.X; x <= line.end.X; x += 50f)
                                 {
                                     float y = k * (x - line.start.X) + line.start.Y;
-                                    g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, y);
+                                    g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    if (ad != null) ad(cutmap);
+                                    ad?.Invoke(cutmap);
                                 }
                                 for (float x = Math.Max(line.start.X, (int)(line.end.X / 50) * 50); x <= line.end.X; x += 5f)
                                 {
                                     float y = k * (x - line.start.X) + line.start.Y;
-                                    g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, y);
+                                    g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    if (ad != null) ad(cutmap);
+                                    ad?.Invoke(cutmap);
                                 }
                             }
                             else
@@ -205,16 +210,16 @@ namespace 订单排样
                                 for (float x = line.start.X; x >= line.end.X; x -= 50f)
                                 {
                                     float y = k * (x - line.start.X) + line.start.Y;
-                                    g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, y);
+                                    g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    if (ad != null) ad(cutmap);
+                                    ad?.Invoke(cutmap);
                                 }
                                 for (float x = Math.Min(line.start.X, (int)(line.end.X / 50 + 1) * 50); x >= line.end.X; x -= 5f)
                                 {
                                     float y = k * (x - line.start.X) + line.start.Y;
-                                    g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, y);
+                                    g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    if (ad != null) ad(cutmap);
+                                    ad?.Invoke(cutmap);
                                 }
                             }
                         }
@@ -227,16 +232,16 @@ namespace 订单排样
                                     // Here |k| > 1, so k is never zero and X can be recovered from
                                     // Y.
                                     float x = (y - line.start.Y) / k + line.start.X;
-                                    g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, y);
+                                    g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    if (ad != null) ad(cutmap);
+                                    ad?.Invoke(cutmap);
                                 }
                                 for (float y = Math.Max(line.start.Y, (int)(line.end.Y / 50) * 50); y <= line.end.Y; y += 5f)
                                 {
                                     float x = (y - line.start.Y) / k + line.start.X;
-                                    g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, y);
+                                    g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    if (ad != null) ad(cutmap);
+                                    ad?.Invoke(cutmap);
                                 }
                             }
                             else
@@ -244,22 +249,27 @@ namespace 订单排样
                                 for (float y = line.start.Y; y >= line.end.Y; y -= 50f)
                                 {
                                     float x = (y - line.start.Y) / k + line.start.X;
-                                    g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, y);
+                                    g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    if (ad != null) ad(cutmap);
+                                    ad?.Invoke(cutmap);
                                 }
                                 for (float y = Math.Min(line.start.Y, (int)(line.end.Y / 50 + 1) * 50); y >= line.end.Y; y -= 5f)
                                 {
                                     float x = (y - line.start.Y) / k + line.start.X;
-                                    g.DrawLine(new Pen(System.Drawing.Color.Yellow, 4), line.start.X, line.start.Y, x, y);
+                                    g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    if (ad != null) ad(cutmap);
+                                    ad?.Invoke(cutmap);
                                 }
                             }
                         }
                     }
                 }
+                g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, line.end.Y);
+                ad?.Invoke(cutmap);
             }
+            blade.Dispose();
+            border.Dispose();
+            g.Dispose();
         }
     }
 }

@@ -26,10 +26,10 @@ namespace directPacking
 
             i = 0;
             int len = 0;
-            point[] p = new point[100]; 
+            point[] p = new point[p1.point_number + p2.point_number]; 
                
             List<point> points = getPoints(p1,p2);
-            double[] sita=new double[100];
+            double[] sita=new double[points.Count];
              
             for (i = 0; i < points.Count; i++)
             {

@@ -20,17 +20,19 @@ namespace directPacking
 
         public void draw(Graphics g,float ratio)        //画图函数，无连线端点编号
         {
-            g.DrawLine(new Pen(Color.Red, 1), ratio * start.X, ratio * start.Y, ratio * end.X, ratio * end.Y);
+            g.DrawLine(Pens.Red, ratio * start.X, ratio * start.Y, ratio * end.X, ratio * end.Y);
         }
 
         public void draw(Graphics g, float ratio, int depth)        //画图函数，带连线端点编号
         {
-            g.DrawLine(new Pen(Color.Green, 5), ratio * start.X, ratio * start.Y, ratio * end.X, ratio * end.Y);
+            using (Pen pen = new Pen(Color.Green, 5))
+                g.DrawLine(pen, ratio * start.X, ratio * start.Y, ratio * end.X, ratio * end.Y);
 
             // This takes the fourth installed font family, which differs per machine. If fewer
             // than four families are installed, the index throws.
             Font font = new Font(FontFamily.Families[3], 20, FontStyle.Regular);
-            g.DrawString(depth.ToString(), font, new SolidBrush(Color.Yellow), ratio * (float)(start.X + end.X) / 2, ratio * (float)(start.Y + end.Y) / 2);
+            g.DrawString(depth.ToString(), font, Brushes.Yellow, ratio * (float)(start.X + end.X) / 2, ratio * (float)(start.Y + end.Y) / 2);
+            font.Dispose();
         }
 
         public CutLine getCopy()        //深度拷贝

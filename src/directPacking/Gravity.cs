@@ -215,8 +215,8 @@ namespace directPacking
 
             for (int i = 1; i < points.Length - 1; i++)
             {
-                float tx = (points[0].X + points[i].X + points[i + 1].X) / 3;
-                float ty = (points[0].Y + points[i].Y + points[i + 1].Y) / 3;
+                float tx = (points[0].X + points[i].X + points[i + 1].X) / 3f;
+                float ty = (points[0].Y + points[i].Y + points[i + 1].Y) / 3f;
 
                 float area = triangleArea(points[i], points[i + 1], points[0]) / 2f;
                 if (Math.Abs(totalArea) < 1E-20)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Drawing;
 
 namespace directPacking
 {
@@ -83,12 +84,14 @@ namespace directPacking
         {
 
             int num = 1;
-            // Each pass opens a fresh copy of the stock type. The loop ends only once every part
-            // number is marked used.
+            // Each pass opens a fresh copy of the stock type. The loop ends once every part number
+            // is marked used; a fresh stock that takes no part means the rest can never be placed.
             while (!this.finised())
             {
                 Stock s = this.stock_type.getCopy();
                 this.fill(s, ref s.cutTree.root, s);
+                if (s.cutTree.root == null)
+                    throw new InvalidOperationException("有零件大于原片，无法排样");
                 s.stockNumber = num++;//从1开始编号
                 this.stocks.Add(s);
             }
@@ -234,8 +237,10 @@ namespace directPacking
             {
                 Directory.CreateDirectory(path + "/排样图");
                 Directory.CreateDirectory(path + "/切割图");
-                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".bmp");
-                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".bmp");
+                using (Bitmap page = this.stocks[i].getCutPage())
+                    page.Save(path + "/切割图/" + (i + 1).ToString() + ".bmp");
+                using (Bitmap page = this.stocks[i].getPage())
+                    page.Save(path + "/排样图/" + (i + 1).ToString() + ".bmp");
             }
         }
         public void savePackingJPG(string path)
@@ -244,8 +249,10 @@ namespace directPacking
             {
                 Directory.CreateDirectory(path + "/排样图");
                 Directory.CreateDirectory(path + "/切割图");
-                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".jpg");
-                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".jpg");
+                using (Bitmap page = this.stocks[i].getCutPage())
+                    page.Save(path + "/切割图/" + (i + 1).ToString() + ".jpg");
+                using (Bitmap page = this.stocks[i].getPage())
+                    page.Save(path + "/排样图/" + (i + 1).ToString() + ".jpg");
             }
         }
         public void savePackingPNG(string path)
@@ -254,8 +261,10 @@ namespace directPacking
             {
                 Directory.CreateDirectory(path + "/排样图");
                 Directory.CreateDirectory(path + "/切割图");
-                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".png");
-                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".png");
+                using (Bitmap page = this.stocks[i].getCutPage())
+                    page.Save(path + "/切割图/" + (i + 1).ToString() + ".png");
+                using (Bitmap page = this.stocks[i].getPage())
+                    page.Save(path + "/排样图/" + (i + 1).ToString() + ".png");
             }
         }
         public int polyOfStocks()

@@ -89,6 +89,11 @@ namespace directPacking
             // Centres the stock map in the right-hand area, which is 600 wide from x = 400 and 500
             // high.
             g.DrawImage(stockMap, 400 + (600 - stockMap.Width) / 2, (500 - stockMap.Height) / 2);
+            a.Dispose();
+            polygon.Dispose();
+            stockMap.Dispose();
+            whitePen.Dispose();
+            g.Dispose();
             return result;
         }
         public int polyOfStocks()
@@ -157,8 +162,10 @@ namespace directPacking
             {
                 Directory.CreateDirectory(path + "/排样图");
                 Directory.CreateDirectory(path + "/切割图");
-                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".bmp");
-                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".bmp");
+                using (Bitmap page = this.stocks[i].getCutPage())
+                    page.Save(path + "/切割图/" + (i + 1).ToString() + ".bmp");
+                using (Bitmap page = this.stocks[i].getPage())
+                    page.Save(path + "/排样图/" + (i + 1).ToString() + ".bmp");
             }
         }
         public void savePackingJPG(string path)
@@ -167,8 +174,10 @@ namespace directPacking
             {
                 Directory.CreateDirectory(path + "/排样图");
                 Directory.CreateDirectory(path + "/切割图");
-                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".jpg");
-                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".jpg");
+                using (Bitmap page = this.stocks[i].getCutPage())
+                    page.Save(path + "/切割图/" + (i + 1).ToString() + ".jpg");
+                using (Bitmap page = this.stocks[i].getPage())
+                    page.Save(path + "/排样图/" + (i + 1).ToString() + ".jpg");
             }
         }
         public void savePackingPNG(string path)
@@ -177,8 +186,10 @@ namespace directPacking
             {
                 Directory.CreateDirectory(path + "/排样图");
                 Directory.CreateDirectory(path + "/切割图");
-                this.stocks[i].getCutPage().Save(path + "/切割图/" + (i + 1).ToString() + ".png");
-                this.stocks[i].getPage().Save(path + "/排样图/" + (i + 1).ToString() + ".png");
+                using (Bitmap page = this.stocks[i].getCutPage())
+                    page.Save(path + "/切割图/" + (i + 1).ToString() + ".png");
+                using (Bitmap page = this.stocks[i].getPage())
+                    page.Save(path + "/排样图/" + (i + 1).ToString() + ".png");
             }
         }
     }

@@ -366,6 +366,7 @@ namespace directPacking
                     float theta = (float)(360 - getTheta(points[i], points[j]));
                     myMatrix.Rotate(theta);//旋转方向是逆时针
                     g.Transform = myMatrix;
+                    myMatrix.Dispose();
                     float cenx = (float)(ratio * (points[i].X + points[j].X) / 2);
                     float ceny = (float)(ratio * (points[i].Y + points[j].Y) / 2);
                     // The edge midpoint is rotated by the opposite angle so that, once drawn under
@@ -376,12 +377,15 @@ namespace directPacking
                     float y = (float)(Math.Sin(phi) * cenx + Math.Cos(phi) * ceny);
                     double d = distance(points[i], points[j]);
                     string text = (int)d + "";
-                    g.DrawString(text, new Font("宋体", distanceFontsize), new SolidBrush(Color.Black), new Rectangle((int)x, (int)y, 250, 100));
+                    using (Font distanceFont = new Font("宋体", distanceFontsize))
+                        g.DrawString(text, distanceFont, Brushes.Black, new Rectangle((int)x, (int)y, 250, 100));
                     // The identity transform is restored after every edge so that the next edge's
                     // rotation does not stack on this one.
                     Matrix myMatrix2 = new Matrix();
                     g.Transform = myMatrix2;
+                    myMatrix2.Dispose();
                 }
+                linePen.Dispose();
             }
             else
             {
@@ -641,6 +645,7 @@ namespace directPacking
             //绘图
             g.DrawRectangle(new Pen(new SolidBrush(Color.Green)), new Rectangle(0, 0, (int)width - 1, (int)height - 1));
             this.draw(g, ratio);
+            g.Dispose();
             return bitmap;
         }
         public Bitmap getBitmapNoBorder(double ratio)
@@ -658,6 +663,7 @@ namespace directPacking
             this.move(0, 0);
             //绘图
             this.draw(g, ratio);
+            g.Dispose();
             return bitmap;
         }
         /// <summary>
@@ -981,14 +987,15 @@ namespace directPacking
             //判断交点是否在矩形边框上
             List<point> pList = new List<point>();
             // Candidates are accepted within 0.1 of the border. A line that passes through a
-            // corner can add the same point twice.
+            // corner meets a side and the top or bottom there, so a point within 0.1 of one
+            // already accepted is taken once.
             if (p1.X >= left - 0.1 && p1.X <= right + 0.1 && p1.Y >= top - 0.1 && p1.Y <= bottom + 0.1)
                 pList.Add(p1);
             if (p2.X >= left - 0.1 && p2.X <= right + 0.1 && p2.Y >= top - 0.1 && p2.Y <= bottom + 0.1)
                 pList.Add(p2);
-            if (p3.X >= left - 0.1 && p3.X <= right + 0.1 && p3.Y >= top - 0.1 && p3.Y <= bottom + 0.1)
+            if (p3.X >= left - 0.1 && p3.X <= right + 0.1 && p3.Y >= top - 0.1 && p3.Y <= bottom + 0.1 && !pList.Exists(q => distance(q, p3) < 0.1))
                 pList.Add(p3);
-            if (p4.X >= left - 0.1 && p4.X <= right + 0.1 && p4.Y >= top - 0.1 && p4.Y <= bottom + 0.1)
+            if (p4.X >= left - 0.1 && p4.X <= right + 0.1 && p4.Y >= top - 0.1 && p4.Y <= bottom + 0.1 && !pList.Exists(q => distance(q, p4) < 0.1))
                 pList.Add(p4);
                 // The first two accepted crossings become the endpoints.
                 return new CutLine(pList[0], pList[1]);

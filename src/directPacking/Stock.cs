@@ -92,6 +92,7 @@ namespace directPacking
             Graphics g = Graphics.FromImage(bmp);
             //画图素材块
             this.draw(g, ratio);
+            g.Dispose();
             return bmp;
         }
 
@@ -104,6 +105,7 @@ namespace directPacking
             Graphics g = Graphics.FromImage(bmp);
             //画图素材块
             this.draw(g, ratio,stockColor);
+            g.Dispose();
             return bmp;
         }
 
@@ -131,10 +133,9 @@ namespace directPacking
             g.Clear(Colors.color5);
             g.DrawRectangle(new Pen(Color.Black, 1), 0, 0, w - 1, h + 2);
             // Font sizes scale with the requested width against a 1500-pixel reference and are
-            // truncated to whole points. A width under about 43 makes the bold size 0, and the
-            // Font constructor throws on that.
-            Font f = new Font("宋体", (float)((int)(35 * width / 1500)), FontStyle.Bold);
-            Font f2 = new Font("宋体", (float)((int)(20 * width / 1500)), FontStyle.Regular);
+            // truncated to whole points, never below 1.
+            Font f = new Font("宋体", (float)Math.Max(1, (int)(35 * width / 1500)), FontStyle.Bold);
+            Font f2 = new Font("宋体", (float)Math.Max(1, (int)(20 * width / 1500)), FontStyle.Regular);
             g.DrawLine(new Pen(Color.Green, 4), (int)(0.1 * w), (int)(0.1 * ratio * Height), w - (int)(0.1*w), (int)(0.1 * ratio * Height));
             g.DrawString("MyGlass排样图", f, new SolidBrush(Color.Brown), (float)((int)(0.1 * w)), (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
             // The right-hand text column starts a fixed 300 pixels left of the right margin. It
@@ -151,6 +152,10 @@ namespace directPacking
             else
                 g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));            
             g.DrawImage(image, (int)(0.1 * w), (int)(0.2 * h));
+            image.Dispose();
+            f.Dispose();
+            f2.Dispose();
+            g.Dispose();
             return bmp;
         }
 
@@ -173,20 +178,24 @@ namespace directPacking
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(Colors.color5);
             g.DrawRectangle(new Pen(Color.Black, 1), 0, 0, w - 1, h + 2);
-            Font f = new Font("宋体", (float)((int)(25 * width / 1500)), FontStyle.Bold);
-            Font f2 = new Font("宋体", (float)((int)(10 * width / 1500)), FontStyle.Regular);
+            Font f = new Font("宋体", (float)Math.Max(1, (int)(25 * width / 1500)), FontStyle.Bold);
+            Font f2 = new Font("宋体", (float)Math.Max(1, (int)(10 * width / 1500)), FontStyle.Regular);
             g.DrawLine(new Pen(Color.Green, 4), (int)(0.1 * w), (int)(0.1 * ratio * Height), w - (int)(0.1 * w), (int)(0.1 * ratio * Height));
             g.DrawString("MyGlass排样图", f, new SolidBrush(Color.Brown), (float)((int)(0.1 * w)), (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
-            g.DrawString("www.layout.example", f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
-            g.DrawString(DateTime.Now.ToString(), f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (float)((int)(0.1 * ratio * Height) - (int)(30 * width / 1500)));
-            g.DrawString("尺寸: " + Width.ToString() + "x" + Height.ToString(), f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (float)((int)(0.12 * ratio * Height)));
-            g.DrawString("利用率:" + (100 * Math.Round(this.get_usage(), 4)).ToString() + "%", f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
+            g.DrawString("www.layout.example", f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - (int)(300 * width / 1500), (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
+            g.DrawString(DateTime.Now.ToString(), f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - (int)(300 * width / 1500), (float)((int)(0.1 * ratio * Height) - (int)(30 * width / 1500)));
+            g.DrawString("尺寸: " + Width.ToString() + "x" + Height.ToString(), f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - (int)(300 * width / 1500), (float)((int)(0.12 * ratio * Height)));
+            g.DrawString("利用率:" + (100 * Math.Round(this.get_usage(), 4)).ToString() + "%", f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - (int)(300 * width / 1500), (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
             g.DrawString("订单: " + orderName, f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height)));
             if (sumOfStocks == 0)
                 g.DrawString("page" + stockNumber.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
             else
                 g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height)+(int)(30*width/1500)));                        
             g.DrawImage(image, (int)(0.1 * w), (int)(0.2 * h));
+            image.Dispose();
+            f.Dispose();
+            f2.Dispose();
+            g.Dispose();
             return bmp;
         }
 
@@ -211,6 +220,7 @@ namespace directPacking
 
             //粗体重绘新母片
             g.DrawRectangle(new Pen(Color.Green, 3), X * ratio, Y * ratio, Width * ratio, Height * ratio);
+            font.Dispose();
         }
 
         //画出素材块(指定颜色)
@@ -232,6 +242,7 @@ namespace directPacking
 
             //粗体重绘新母片
             g.DrawRectangle(new Pen(Color.Green, 3), X * ratio, Y * ratio, Width * ratio, Height * ratio);
+            font.Dispose();
         }
 
         //画出切割线
@@ -254,6 +265,7 @@ namespace directPacking
                 g.DrawLine(new Pen(Color.Green, 2), (float)Cline.start.X * ratio, (float)Cline.start.Y * ratio, (float)Cline.end.X * ratio, (float)Cline.end.Y * ratio);
                 g.DrawString(i.ToString(), font, new SolidBrush(Color.Yellow), (Cline.start.X * ratio + Cline.end.X * ratio) / 2 - 20, (Cline.start.Y * ratio + Cline.end.Y * ratio) / 2 - 20);
             }
+            font.Dispose();
         }
 
         //获取母片中的所有切割线
@@ -345,6 +357,7 @@ namespace directPacking
                 CutLine Cline = cutLines[i];
                 g.DrawLine(new Pen(Color.Yellow, 2), (float)Cline.start.X * ratio, (float)Cline.start.Y * ratio, (float)Cline.end.X * ratio, (float)Cline.end.Y * ratio);
             }
+            g.Dispose();
             return bmp;
         }
 
@@ -359,8 +372,8 @@ namespace directPacking
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(Colors.color5);
             g.DrawRectangle(new Pen(Color.Black, 1), 0, 0, w - 1, h + 2);
-            Font f = new Font("宋体", (float)((int)(35 * width / 1500)), FontStyle.Bold);
-            Font f2 = new Font("宋体", (float)((int)(20 * width / 1500)), FontStyle.Regular);
+            Font f = new Font("宋体", (float)Math.Max(1, (int)(35 * width / 1500)), FontStyle.Bold);
+            Font f2 = new Font("宋体", (float)Math.Max(1, (int)(20 * width / 1500)), FontStyle.Regular);
 
             g.DrawLine(new Pen(Color.Green, 4), (int)(0.1 * w), (int)(0.1 * ratio * Height), w - (int)(0.1 * w), (int)(0.1 * ratio * Height));
             g.DrawString("MyGlass切割图", f, new SolidBrush(Color.Brown), (float)((int)(0.1 * w)), (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
@@ -375,6 +388,10 @@ namespace directPacking
                 g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height) +(int)(30*width/1500)));                
             g.DrawImage(image, (int)(0.1 * w), (int)(0.2 * h));
             
+            image.Dispose();
+            f.Dispose();
+            f2.Dispose();
+            g.Dispose();
             return bmp;
         }
 

@@ -94,7 +94,8 @@ namespace directPacking
                 foreach (CutLine cut in p.cutlines)
                 {
                     // Drawn white and 2 pixels wide, scaled by ratio like the polygons.
-                    g.DrawLine(new Pen(Color.White, 2), (float)(cut.start.X * ratio), (float)(cut.start.Y*ratio), (float)(cut.end.X*ratio), (float)(cut.end.Y*ratio));
+                    using (Pen pen = new Pen(Color.White, 2))
+                        g.DrawLine(pen, (float)(cut.start.X * ratio), (float)(cut.start.Y*ratio), (float)(cut.end.X*ratio), (float)(cut.end.Y*ratio));
                 }
                 drawCutline(p.rchild,g,ratio);
             }

@@ -49,7 +49,7 @@ namespace directPacking
             // Rows are grouped by runs of equal polygon number in column 1. A number that comes
             // back after a different one starts a separate polygon. Every cell from row 7 on must
             // hold an integer, or Convert.ToInt32 throws.
-            for (int iter = 7; iter < sheet.Rows.Count; iter++)
+            for (int iter = 7; iter <= sheet.Rows.MaxRow; iter++)
             {
                 // The row index is passed as UInt16, so a row past 65535 makes UInt16.Parse throw
                 // OverflowException.
@@ -350,7 +350,7 @@ namespace directPacking
             for (int iter = 0; iter < polygonList.Count; iter++)
             {
                 if (polygonList[iter].number == PolygonNumber)
-                    polygonList.RemoveAt(iter);
+                    polygonList.RemoveAt(iter--);
             }
             // Renumbering closes the gap left by a removed part.
             for (int iter = 0; iter < polygonList.Count; iter++)
@@ -381,6 +381,8 @@ namespace directPacking
                 if (i != 0 && i % 15 == 0)
                 {
                     pic.Save(pathName + "/polygon" + (i / 15).ToString() + ".png");
+                    pic.Dispose();
+                    g.Dispose();
                     pic = new Bitmap(1240, 1754);
                     g = Graphics.FromImage(pic);
                     g.Clear(Colors.color5);
@@ -395,14 +397,18 @@ namespace directPacking
                 int x = 150 + j / 3 * 320;
                 int y = 120 + (j - j / 3 * 3) * 340;
                 Bitmap bp = polygonList[i].getBitmap(300, 300);
+                g.Dispose();
                 g = Graphics.FromImage(pic);
                 g.DrawImage(bp, y, x);
                 g.DrawRectangle(new Pen(Color.Green, 1.0f), y,
                                  x, 300, 300);
+                bp.Dispose();
             }
             // Names the last page: 31 parts give pages 1 and 2 inside the loop and 30 / 15 + 1 = 3
             // here.
             pic.Save(pathName + "/polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".png");
+            pic.Dispose();
+            g.Dispose();
         }
 
         /// <summary>
@@ -422,6 +428,8 @@ namespace directPacking
                 if (i != 0 && i % 15 == 0)
                 {
                     pic.Save(pathName + "/polygon" + (i / 15).ToString() + ".jpg");
+                    pic.Dispose();
+                    g.Dispose();
                     pic = new Bitmap(1240, 1754);
                     g = Graphics.FromImage(pic);
                     g.Clear(Colors.color5);
@@ -433,12 +441,16 @@ namespace directPacking
                 int x = 150 + j / 3 * 320;
                 int y = 120 + (j - j / 3 * 3) * 340;
                 Bitmap bp = polygonList[i].getBitmap(300, 300);
+                g.Dispose();
                 g = Graphics.FromImage(pic);
                 g.DrawImage(bp, y, x);
                 g.DrawRectangle(new Pen(Color.Green, 1.0f), y,
                                  x, 300, 300);
+                bp.Dispose();
             }
             pic.Save(pathName + "/polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".jpg");
+            pic.Dispose();
+            g.Dispose();
 
         }
 
@@ -459,6 +471,8 @@ namespace directPacking
                 if (i != 0 && i % 15 == 0)
                 {
                     pic.Save(pathName + "/polygon" + (i / 15).ToString() + ".bmp");
+                    pic.Dispose();
+                    g.Dispose();
                     pic = new Bitmap(1240, 1754);
                     g = Graphics.FromImage(pic);
                     g.Clear(Colors.color5);
@@ -470,12 +484,16 @@ namespace directPacking
                 int x = 150 + j / 3 * 320;
                 int y = 120 + (j - j / 3 * 3) * 340;
                 Bitmap bp = polygonList[i].getBitmap(300, 300);
+                g.Dispose();
                 g = Graphics.FromImage(pic);
                 g.DrawImage(bp, y, x);
                 g.DrawRectangle(new Pen(Color.Green, 1.0f), y,
                                  x, 300, 300);
+                bp.Dispose();
             }
             pic.Save(pathName + "/polygon" + ((polygonList.Count - 1) / 15 + 1).ToString() + ".bmp");
+            pic.Dispose();
+            g.Dispose();
 
         }
 
@@ -513,7 +531,8 @@ namespace directPacking
                 polygonList[i].numberFontsize = 30;
                 polygonList[i].lineWidth = 1;
                 polygonList[i].number = i+1;
-                g.DrawImage(polygonList[i].getBitmap(80, 80),  i%4 *100+50, (i/4)*100);
+                using (Bitmap bp = polygonList[i].getBitmap(80, 80))
+                    g.DrawImage(bp,  i%4 *100+50, (i/4)*100);
                 // fit and move run after getBitmap, so the bitmap shows the part as it was before
                 // this call moves it.
                 polygonList[i].fit();
@@ -534,7 +553,8 @@ namespace directPacking
                 polygonList[i].numberFontsize = 15;
                 polygonList[i].lineWidth = 1;
                 polygonList[i].number = i + 1;
-                g.DrawImage(polygonList[i].getBitmap(80, 80), i % 2 * 100 + 20, (i / 2) * 100+30);
+                using (Bitmap bp = polygonList[i].getBitmap(80, 80))
+                    g.DrawImage(bp, i % 2 * 100 + 20, (i / 2) * 100+30);
                 polygonList[i].fit();
                 polygonList[i].move(i % 2 * 100 + 20, (i / 2) * 100+30);
             }
