@@ -89,8 +89,7 @@ namespace 订单排样
             Graphics g = Graphics.FromImage(cutmap);
             g.SmoothingMode = SmoothingMode.AntiAlias;
             // The border starts at y = 1 and is 2 pixels smaller than the sheet in each direction.
-            Pen border = new Pen(System.Drawing.Color.Green);
-            g.DrawRectangle(border, 0f, 1f, currentStock.Width - 2, currentStock.Height - 2);
+            g.DrawRectangle(Pens.Green, 0f, 1f, currentStock.Width - 2, currentStock.Height - 2);
             Pen blade = new Pen(System.Drawing.Color.Yellow, 4);
 
 
@@ -268,7 +267,6 @@ namespace 订单排样
                 ad?.Invoke(cutmap);
             }
             blade.Dispose();
-            border.Dispose();
             g.Dispose();
         }
     }
