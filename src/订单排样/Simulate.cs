@@ -16,39 +16,7 @@ namespace 订单排样
     {
         //显示割刀运动的代理类
         public delegate void DelegateType(Bitmap map);
-        DelegateType ad;
-        /// <summary>
-        /// Add and remove work without a lock. ad is read and a combined delegate is built, then
-        /// CompareExchange stores it only if ad still holds the value read. Otherwise the loop
-        /// retries with the newer value, so a concurrent subscribe or unsubscribe is never lost.
-        /// </summary>
-        public event DelegateType inform
-        {
-            add
-            {
-                DelegateType d_temp = ad;
-                DelegateType assumed;
-                do
-                {
-                    assumed = d_temp;
-                    DelegateType combine = (DelegateType)Delegate.Combine(assumed, value);
-                    d_temp = System.Threading.Interlocked.CompareExchange<DelegateType>(ref ad, combine, assumed);
-                }
-                while (d_temp != assumed);
-            }
-            remove
-            {
-                DelegateType d_temp = ad;
-                DelegateType assumed;
-                do
-                {
-                    assumed = d_temp;
-                    DelegateType combine = (DelegateType)Delegate.Remove(assumed, value);
-                    d_temp = System.Threading.Interlocked.CompareExchange<DelegateType>(ref ad, combine, assumed);
-                }
-                while (d_temp != assumed);
-            }
-        }
+        public event DelegateType inform;
 
         Bitmap cutmap;
         Stock currentStock;
@@ -108,7 +76,7 @@ namespace 订单排样
                             // Sleep(0) gives the rest of the time slice to other ready threads
                             // without adding a fixed delay.
                             System.Threading.Thread.Sleep(0);
-                            ad?.Invoke(cutmap);
+                            inform?.Invoke(cutmap);
                         }
                         // The fine pass restarts at the multiple of 50 at or below end.Y, but
                         // never before start.Y. Example: with start 30 and end 175, the coarse
@@ -118,7 +86,7 @@ namespace 订单排样
                         {
                             g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, y);
                             System.Threading.Thread.Sleep(0);
-                            ad?.Invoke(cutmap);
+                            inform?.Invoke(cutmap);
                         }
                     }
                     else
@@ -127,7 +95,7 @@ namespace 订单排样
                         {
                             g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, y);
                             System.Threading.Thread.Sleep(0);
-                            ad?.Invoke(cutmap);
+                            inform?.Invoke(cutmap);
                         }
                         // For a falling cut, the fine pass starts at the multiple of 50 just above
                         // end.Y. Example: with start 300 and end 75, the coarse steps reach 100,
@@ -136,7 +104,7 @@ namespace 订单排样
                         {
                             g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, y);
                             System.Threading.Thread.Sleep(0);
-                            ad?.Invoke(cutmap);
+                            inform?.Invoke(cutmap);
                         }
                     }
                 }
@@ -150,7 +118,7 @@ namespace 订单排样
                             {
                                 g.DrawLine(blade, line.start.X, line.start.Y, x, line.end.Y);
                                 System.Threading.Thread.Sleep(0);
-                                ad?.Invoke(cutmap);
+                                inform?.Invoke(cutmap);
                             }
                             // Horizontal cuts use the same two-pass scheme along X, with a fine
                             // step of 5.
@@ -158,7 +126,7 @@ namespace 订单排样
                             {
                                 g.DrawLine(blade, line.start.X, line.start.Y, x, line.end.Y);
                                 System.Threading.Thread.Sleep(0);
-                                ad?.Invoke(cutmap);
+                                inform?.Invoke(cutmap);
                             }
                         }
                         else
@@ -167,13 +135,13 @@ namespace 订单排样
                             {
                                 g.DrawLine(blade, line.start.X, line.start.Y, x, line.end.Y);
                                 System.Threading.Thread.Sleep(0);
-                                ad?.Invoke(cutmap);
+                                inform?.Invoke(cutmap);
                             }
                             for (float x = Math.Min(line.start.X, (int)(line.end.X / 50 + 1) * 50); x >= line.end.X; x -= 5f)
                             {
                                 g.DrawLine(blade, line.start.X, line.start.Y, x, line.end.Y);
                                 System.Threading.Thread.Sleep(0);
-                                ad?.Invoke(cutmap);
+                                inform?.Invoke(cutmap);
                             }
                         }
                     }
@@ -194,14 +162,14 @@ namespace 订单排样
                                     float y = k * (x - line.start.X) + line.start.Y;
                                     g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    ad?.Invoke(cutmap);
+                                    inform?.Invoke(cutmap);
                                 }
                                 for (float x = Math.Max(line.start.X, (int)(line.end.X / 50) * 50); x <= line.end.X; x += 5f)
                                 {
                                     float y = k * (x - line.start.X) + line.start.Y;
                                     g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    ad?.Invoke(cutmap);
+                                    inform?.Invoke(cutmap);
                                 }
                             }
                             else
@@ -211,14 +179,14 @@ namespace 订单排样
                                     float y = k * (x - line.start.X) + line.start.Y;
                                     g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    ad?.Invoke(cutmap);
+                                    inform?.Invoke(cutmap);
                                 }
                                 for (float x = Math.Min(line.start.X, (int)(line.end.X / 50 + 1) * 50); x >= line.end.X; x -= 5f)
                                 {
                                     float y = k * (x - line.start.X) + line.start.Y;
                                     g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    ad?.Invoke(cutmap);
+                                    inform?.Invoke(cutmap);
                                 }
                             }
                         }
@@ -233,14 +201,14 @@ namespace 订单排样
                                     float x = (y - line.start.Y) / k + line.start.X;
                                     g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    ad?.Invoke(cutmap);
+                                    inform?.Invoke(cutmap);
                                 }
                                 for (float y = Math.Max(line.start.Y, (int)(line.end.Y / 50) * 50); y <= line.end.Y; y += 5f)
                                 {
                                     float x = (y - line.start.Y) / k + line.start.X;
                                     g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    ad?.Invoke(cutmap);
+                                    inform?.Invoke(cutmap);
                                 }
                             }
                             else
@@ -250,21 +218,21 @@ namespace 订单排样
                                     float x = (y - line.start.Y) / k + line.start.X;
                                     g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    ad?.Invoke(cutmap);
+                                    inform?.Invoke(cutmap);
                                 }
                                 for (float y = Math.Min(line.start.Y, (int)(line.end.Y / 50 + 1) * 50); y >= line.end.Y; y -= 5f)
                                 {
                                     float x = (y - line.start.Y) / k + line.start.X;
                                     g.DrawLine(blade, line.start.X, line.start.Y, x, y);
                                     System.Threading.Thread.Sleep(0);
-                                    ad?.Invoke(cutmap);
+                                    inform?.Invoke(cutmap);
                                 }
                             }
                         }
                     }
                 }
                 g.DrawLine(blade, line.start.X, line.start.Y, line.end.X, line.end.Y);
-                ad?.Invoke(cutmap);
+                inform?.Invoke(cutmap);
             }
             blade.Dispose();
             g.Dispose();
