@@ -103,17 +103,14 @@ namespace directPacking
 
 
             this.convexParent = convex.getConvexed(poly1, poly2);
-            Polygon p;
             // The hull is built from outlines only, so the contained polygons are copied onto it.
             foreach (Polygon p1 in this.poly1.Contains)
             {
-                p = p1;
-                this.convexParent.Contains.Add(p.getCopy(true));
+                this.convexParent.Contains.Add(p1.getCopy(true));
             }
             foreach (Polygon p2 in this.poly2.Contains)
             {
-                p = p2;
-                this.convexParent.Contains.Add(p.getCopy(true));
+                this.convexParent.Contains.Add(p2.getCopy(true));
             }
 
             recParent = Functions.miniRec(convexParent);

@@ -28,9 +28,8 @@ namespace directPacking
                 polys.Add(poly.getCopy(false));
             }
 
-            foreach (Polygon polygon in polys)
+            foreach (Polygon poly in polys)
             {
-                Polygon poly = polygon;
                 // Each single part lists itself in Contains. Conflicts relies on this, so a part
                 // is never paired with itself.
                 poly.Contains.Add(poly.getCopy(false));
@@ -59,8 +58,7 @@ namespace directPacking
             {
                 blocks.Add(allSolutions[2][k]);
                 Polygon newSolutionPoly2 = allSolutions[2][k].poly.getCopy(true);
-                // This is the same quarter turn as Math.PI / 2 above.
-                newSolutionPoly2.rotate(1.5707963267948966);
+                newSolutionPoly2.rotate(Math.PI / 2);
                 evolveNode daughter = new evolveNode(newSolutionPoly2, allSolutions[2][k].lchild, allSolutions[2][k].rchild);
                 daughter.sister = allSolutions[2][k];
                 allSolutions[2][k].sister = daughter;
@@ -105,14 +103,12 @@ namespace directPacking
             List<evolveNode> newList = new List<evolveNode>();
             foreach (evolveNode node in list1)
             {
-                evolveNode one = node;
-                newList.Add(one);
+                newList.Add(node);
             }
 
             foreach (evolveNode node1 in list2)
             {
-                evolveNode one = node1;
-                newList.Add(one);
+                newList.Add(node1);
             }
             return newList;
         }

@@ -281,18 +281,15 @@ namespace directPacking
             List<CutLine> lines = new List<CutLine>();
             foreach (CutLine cutline in vlines)
             {
-                CutLine Cline = cutline;
-                lines.Add(Cline);
+                lines.Add(cutline);
             }
             foreach (CutLine cutline in hlines)
             {
-                CutLine Cline = cutline;
-                lines.Add(Cline);
+                lines.Add(cutline);
             }
             foreach (CutLine cutline in xlines)
             {
-                CutLine Cline = cutline;
-                lines.Add(Cline);
+                lines.Add(cutline);
             }
             //获取已使用的小矩形
             List<Rectangle> usedRect = this.getUsedRects();
