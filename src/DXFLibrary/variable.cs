@@ -35,7 +35,7 @@ namespace DXFLibrary
         {
             get
             {
-                return (object)((Data)data[1]).data;
+                return ((Data)data[1]).data;
             }
         }
     }

@@ -31,7 +31,7 @@ namespace directPacking
             // This takes the fourth installed font family, which differs per machine. If fewer
             // than four families are installed, the index throws.
             Font font = new Font(FontFamily.Families[3], 20, FontStyle.Regular);
-            g.DrawString(depth.ToString(), font, Brushes.Yellow, ratio * (float)(start.X + end.X) / 2, ratio * (float)(start.Y + end.Y) / 2);
+            g.DrawString(depth.ToString(), font, Brushes.Yellow, ratio * (start.X + end.X) / 2, ratio * (start.Y + end.Y) / 2);
             font.Dispose();
         }
 

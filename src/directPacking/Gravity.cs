@@ -56,7 +56,7 @@ namespace directPacking
         /// </summary>
         private void AddRegion(double x1, double y1, double x2, double y2)
         {
-            if (Math.Abs((double)(x1 - x2)) < 1E-10)
+            if (Math.Abs(x1 - x2) < 1E-10)
             {
                 return;
             }
@@ -145,9 +145,9 @@ namespace directPacking
         private float triangleArea(System.Drawing.Point p1, System.Drawing.Point p2, System.Drawing.Point p3)
         {
             Polygon model = new Polygon(0, 3);
-            model.points[0] =new point((float)p1.X,(float)p1.Y) ;
-            model.points[1] = new point((float)p2.X, (float)p2.Y);
-            model.points[2] = new point((float)p3.X, (float)p3.Y);
+            model.points[0] =new point(p1.X,p1.Y) ;
+            model.points[1] = new point(p2.X, p2.Y);
+            model.points[2] = new point(p3.X, p3.Y);
             model.setArea();
             return model.area;
         }
@@ -176,7 +176,7 @@ namespace directPacking
 
         private void AddRegion(double x1, double y1, double x2, double y2)
         {
-            if (Math.Abs((double)(x1 - x2)) < 1E-10)
+            if (Math.Abs(x1 - x2) < 1E-10)
             {
                 return;
             }

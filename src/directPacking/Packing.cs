@@ -76,7 +76,7 @@ namespace directPacking
             g.DrawString("送货地址 未录入", new Font("宋体", 15), new SolidBrush(System.Drawing.Color.Black), 50, 180);
             // Part numbers are 1-based, so part n must sit at polygonList[n - 1]. The area is
             // divided by 1,000,000, so 1,500,000 prints as 1.5.
-            g.DrawString("零件面积 " + ((float)(this.order.polygonList[polyNumber - 1].area) / 1000000) + "平米", new Font("宋体", 15), new SolidBrush(System.Drawing.Color.Black), 50, 200);
+            g.DrawString("零件面积 " + (this.order.polygonList[polyNumber - 1].area / 1000000) + "平米", new Font("宋体", 15), new SolidBrush(System.Drawing.Color.Black), 50, 200);
             Polygon p = this.order.polygonList[polyNumber - 1].getCopy(false);
             // Scales the part to fit a 200 by 200 box while keeping its aspect ratio, e.g. 400 by
             // 100 gives a zoom of 0.5 and a 200 by 50 image.

@@ -475,7 +475,7 @@ namespace directPacking
                     int j = (i + 1) % point_number;
                     // The scaled vertices are already pixels, so edges and label positions here
                     // are not multiplied by ratio again.
-                    g.DrawLine(linePen, (int)p[i].X, (int)p[i].Y, (int)p[j].X, (int)p[j].Y);
+                    g.DrawLine(linePen, p[i].X, p[i].Y, p[j].X, p[j].Y);
                     Matrix myMatrix = new Matrix();
                     float theta = (float)(360 - getTheta(new point(p[i].X, p[i].Y), new point(p[j].X, p[j].Y)));
                     myMatrix.Rotate(theta);//旋转方向是逆时针
@@ -643,7 +643,7 @@ namespace directPacking
             this.fit();
             this.move(0,0);
             //绘图
-            g.DrawRectangle(new Pen(new SolidBrush(Color.Green)), new Rectangle(0, 0, (int)width - 1, (int)height - 1));
+            g.DrawRectangle(new Pen(new SolidBrush(Color.Green)), new Rectangle(0, 0, width - 1, height - 1));
             this.draw(g, ratio);
             g.Dispose();
             return bitmap;
@@ -980,10 +980,10 @@ namespace directPacking
             double p3X = (top - line.start.Y) / k + line.start.X;
             double p4X = (bottom - line.start.Y) / k + line.start.X;
             //列出四点
-            point p1 = new point((float)left, (float)p1Y);
-            point p2 = new point((float)right, (float)p2Y);
-            point p3 = new point((float)p3X, (float)top);
-            point p4 = new point((float)p4X, (float)bottom);
+            point p1 = new point(left, (float)p1Y);
+            point p2 = new point(right, (float)p2Y);
+            point p3 = new point((float)p3X, top);
+            point p4 = new point((float)p4X, bottom);
             //判断交点是否在矩形边框上
             List<point> pList = new List<point>();
             // Candidates are accepted within 0.1 of the border. A line that passes through a

@@ -78,14 +78,14 @@ namespace directPacking
         public float getArea()
         {
             // The product is taken in float, so very large sheets lose precision.
-            return (float)(this.Width * this.Height);
+            return this.Width * this.Height;
         }
 
         //在固定宽度/高度内进行缩放，获取母片图片
         public Bitmap getbitmap(float width, float height)
         {
             //缩放比例
-            float ratio = (float)Math.Min(width / Width, height / Height);
+            float ratio = Math.Min(width / Width, height / Height);
             // 2 pixels are added to each side so the 1-pixel outline and the 3-pixel border drawn
             // at the full scaled size are not clipped at the right and bottom.
             Bitmap bmp = new Bitmap((int)(Width * ratio) + 2, (int)(Height * ratio) + 2);          
@@ -100,7 +100,7 @@ namespace directPacking
         public Bitmap getbitmap(float width, float height,Color stockColor)
         {
             //缩放比例
-            float ratio = (float)Math.Min(width / Width, height / Height);
+            float ratio = Math.Min(width / Width, height / Height);
             Bitmap bmp = new Bitmap((int)(Width * ratio) + 2, (int)(Height * ratio) + 2);
             Graphics g = Graphics.FromImage(bmp);
             //画图素材块
@@ -134,23 +134,23 @@ namespace directPacking
             g.DrawRectangle(new Pen(Color.Black, 1), 0, 0, w - 1, h + 2);
             // Font sizes scale with the requested width against a 1500-pixel reference and are
             // truncated to whole points, never below 1.
-            Font f = new Font("宋体", (float)Math.Max(1, (int)(35 * width / 1500)), FontStyle.Bold);
-            Font f2 = new Font("宋体", (float)Math.Max(1, (int)(20 * width / 1500)), FontStyle.Regular);
+            Font f = new Font("宋体", Math.Max(1, (int)(35 * width / 1500)), FontStyle.Bold);
+            Font f2 = new Font("宋体", Math.Max(1, (int)(20 * width / 1500)), FontStyle.Regular);
             g.DrawLine(new Pen(Color.Green, 4), (int)(0.1 * w), (int)(0.1 * ratio * Height), w - (int)(0.1*w), (int)(0.1 * ratio * Height));
-            g.DrawString("MyGlass排样图", f, new SolidBrush(Color.Brown), (float)((int)(0.1 * w)), (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
+            g.DrawString("MyGlass排样图", f, new SolidBrush(Color.Brown), (int)(0.1 * w), (int)(0.1 * ratio * Height) - (int)(60 * width / 1500));
             // The right-hand text column starts a fixed 300 pixels left of the right margin. It
             // does not scale with the page.
-            g.DrawString("www.layout.example", f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
-            g.DrawString(DateTime.Now.ToString(), f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (float)((int)(0.1 * ratio * Height) - (int)(30 * width / 1500)));
-            g.DrawString("尺寸: " + Width.ToString() + "x" + Height.ToString(), f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (float)((int)(0.12 * ratio * Height)));
-            g.DrawString("利用率:" + (100 * Math.Round(this.get_usage(), 4)).ToString() + "%", f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
-            g.DrawString("订单: " + orderName, f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height)));
+            g.DrawString("www.layout.example", f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (int)(0.1 * ratio * Height) - (int)(60 * width / 1500));
+            g.DrawString(DateTime.Now.ToString(), f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (int)(0.1 * ratio * Height) - (int)(30 * width / 1500));
+            g.DrawString("尺寸: " + Width.ToString() + "x" + Height.ToString(), f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (int)(0.12 * ratio * Height));
+            g.DrawString("利用率:" + (100 * Math.Round(this.get_usage(), 4)).ToString() + "%", f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (int)(0.12 * ratio * Height) + (int)(30 * width / 1500));
+            g.DrawString("订单: " + orderName, f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height));
             // A zero total means the page count is unknown, so only this sheet's number is
             // printed.
             if (sumOfStocks == 0)
-                g.DrawString("page" + stockNumber.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
+                g.DrawString("page" + stockNumber.ToString(), f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height) + (int)(30 * width / 1500));
             else
-                g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));            
+                g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height) + (int)(30 * width / 1500));            
             g.DrawImage(image, (int)(0.1 * w), (int)(0.2 * h));
             image.Dispose();
             f.Dispose();
@@ -178,19 +178,19 @@ namespace directPacking
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(Colors.color5);
             g.DrawRectangle(new Pen(Color.Black, 1), 0, 0, w - 1, h + 2);
-            Font f = new Font("宋体", (float)Math.Max(1, (int)(25 * width / 1500)), FontStyle.Bold);
-            Font f2 = new Font("宋体", (float)Math.Max(1, (int)(10 * width / 1500)), FontStyle.Regular);
+            Font f = new Font("宋体", Math.Max(1, (int)(25 * width / 1500)), FontStyle.Bold);
+            Font f2 = new Font("宋体", Math.Max(1, (int)(10 * width / 1500)), FontStyle.Regular);
             g.DrawLine(new Pen(Color.Green, 4), (int)(0.1 * w), (int)(0.1 * ratio * Height), w - (int)(0.1 * w), (int)(0.1 * ratio * Height));
-            g.DrawString("MyGlass排样图", f, new SolidBrush(Color.Brown), (float)((int)(0.1 * w)), (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
-            g.DrawString("www.layout.example", f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - (int)(300 * width / 1500), (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
-            g.DrawString(DateTime.Now.ToString(), f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - (int)(300 * width / 1500), (float)((int)(0.1 * ratio * Height) - (int)(30 * width / 1500)));
-            g.DrawString("尺寸: " + Width.ToString() + "x" + Height.ToString(), f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - (int)(300 * width / 1500), (float)((int)(0.12 * ratio * Height)));
-            g.DrawString("利用率:" + (100 * Math.Round(this.get_usage(), 4)).ToString() + "%", f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - (int)(300 * width / 1500), (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
-            g.DrawString("订单: " + orderName, f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height)));
+            g.DrawString("MyGlass排样图", f, new SolidBrush(Color.Brown), (int)(0.1 * w), (int)(0.1 * ratio * Height) - (int)(60 * width / 1500));
+            g.DrawString("www.layout.example", f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - (int)(300 * width / 1500), (int)(0.1 * ratio * Height) - (int)(60 * width / 1500));
+            g.DrawString(DateTime.Now.ToString(), f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - (int)(300 * width / 1500), (int)(0.1 * ratio * Height) - (int)(30 * width / 1500));
+            g.DrawString("尺寸: " + Width.ToString() + "x" + Height.ToString(), f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - (int)(300 * width / 1500), (int)(0.12 * ratio * Height));
+            g.DrawString("利用率:" + (100 * Math.Round(this.get_usage(), 4)).ToString() + "%", f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - (int)(300 * width / 1500), (int)(0.12 * ratio * Height) + (int)(30 * width / 1500));
+            g.DrawString("订单: " + orderName, f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height));
             if (sumOfStocks == 0)
-                g.DrawString("page" + stockNumber.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
+                g.DrawString("page" + stockNumber.ToString(), f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height) + (int)(30 * width / 1500));
             else
-                g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height)+(int)(30*width/1500)));                        
+                g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height)+(int)(30*width/1500));                        
             g.DrawImage(image, (int)(0.1 * w), (int)(0.2 * h));
             image.Dispose();
             f.Dispose();
@@ -262,7 +262,7 @@ namespace directPacking
             for (int i = 0; i < cutLines.Count; i++)
             {
                 CutLine Cline = cutLines[i];
-                g.DrawLine(new Pen(Color.Green, 2), (float)Cline.start.X * ratio, (float)Cline.start.Y * ratio, (float)Cline.end.X * ratio, (float)Cline.end.Y * ratio);
+                g.DrawLine(new Pen(Color.Green, 2), Cline.start.X * ratio, Cline.start.Y * ratio, Cline.end.X * ratio, Cline.end.Y * ratio);
                 g.DrawString(i.ToString(), font, new SolidBrush(Color.Yellow), (Cline.start.X * ratio + Cline.end.X * ratio) / 2 - 20, (Cline.start.Y * ratio + Cline.end.Y * ratio) / 2 - 20);
             }
             font.Dispose();
@@ -339,7 +339,7 @@ namespace directPacking
         Bitmap getCutmap(float width, float height)
         {
             //缩放比例
-            float ratio = (float)Math.Min(width / Width, height / Height);
+            float ratio = Math.Min(width / Width, height / Height);
             // No extra margin here, so the right and bottom edges of the thick border fall outside
             // the bitmap.
             Bitmap bmp = new Bitmap((int)(Width * ratio), (int)(Height * ratio));
@@ -352,7 +352,7 @@ namespace directPacking
             for (int i = 0; i < cutLines.Count; i++)
             {
                 CutLine Cline = cutLines[i];
-                g.DrawLine(new Pen(Color.Yellow, 2), (float)Cline.start.X * ratio, (float)Cline.start.Y * ratio, (float)Cline.end.X * ratio, (float)Cline.end.Y * ratio);
+                g.DrawLine(new Pen(Color.Yellow, 2), Cline.start.X * ratio, Cline.start.Y * ratio, Cline.end.X * ratio, Cline.end.Y * ratio);
             }
             g.Dispose();
             return bmp;
@@ -369,20 +369,20 @@ namespace directPacking
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(Colors.color5);
             g.DrawRectangle(new Pen(Color.Black, 1), 0, 0, w - 1, h + 2);
-            Font f = new Font("宋体", (float)Math.Max(1, (int)(35 * width / 1500)), FontStyle.Bold);
-            Font f2 = new Font("宋体", (float)Math.Max(1, (int)(20 * width / 1500)), FontStyle.Regular);
+            Font f = new Font("宋体", Math.Max(1, (int)(35 * width / 1500)), FontStyle.Bold);
+            Font f2 = new Font("宋体", Math.Max(1, (int)(20 * width / 1500)), FontStyle.Regular);
 
             g.DrawLine(new Pen(Color.Green, 4), (int)(0.1 * w), (int)(0.1 * ratio * Height), w - (int)(0.1 * w), (int)(0.1 * ratio * Height));
-            g.DrawString("MyGlass切割图", f, new SolidBrush(Color.Brown), (float)((int)(0.1 * w)), (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
-            g.DrawString("www.layout.example", f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (float)((int)(0.1 * ratio * Height) - (int)(60 * width / 1500)));
-            g.DrawString(DateTime.Now.ToString(), f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (float)((int)(0.1 * ratio * Height) - (int)(30 * width / 1500)));
-            g.DrawString("尺寸: " + Width.ToString() + "x" + Height.ToString(), f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (float)((int)(0.12 * ratio * Height)));
-            g.DrawString("利用率:" + (100 * Math.Round(this.get_usage(), 4)).ToString() + "%", f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
-            g.DrawString("订单: " + orderName, f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height)));
+            g.DrawString("MyGlass切割图", f, new SolidBrush(Color.Brown), (int)(0.1 * w), (int)(0.1 * ratio * Height) - (int)(60 * width / 1500));
+            g.DrawString("www.layout.example", f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (int)(0.1 * ratio * Height) - (int)(60 * width / 1500));
+            g.DrawString(DateTime.Now.ToString(), f2, new SolidBrush(Color.Black), w - (int)(0.1 * w) - 300, (int)(0.1 * ratio * Height) - (int)(30 * width / 1500));
+            g.DrawString("尺寸: " + Width.ToString() + "x" + Height.ToString(), f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (int)(0.12 * ratio * Height));
+            g.DrawString("利用率:" + (100 * Math.Round(this.get_usage(), 4)).ToString() + "%", f2, new SolidBrush(Color.Green), w - (int)(0.1 * w) - 300, (int)(0.12 * ratio * Height) + (int)(30 * width / 1500));
+            g.DrawString("订单: " + orderName, f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height));
             if (sumOfStocks == 0)
-                g.DrawString("page" + stockNumber.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height) + (int)(30 * width / 1500)));
+                g.DrawString("page" + stockNumber.ToString(), f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height) + (int)(30 * width / 1500));
             else
-                g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (float)((int)(0.1 * w)), (float)((int)(0.12 * ratio * Height) +(int)(30*width/1500)));                
+                g.DrawString("page" + stockNumber.ToString() + "/" + sumOfStocks.ToString(), f2, new SolidBrush(Color.Green), (int)(0.1 * w), (int)(0.12 * ratio * Height) +(int)(30*width/1500));                
             g.DrawImage(image, (int)(0.1 * w), (int)(0.2 * h));
             
             image.Dispose();

@@ -95,7 +95,7 @@ namespace directPacking
                 {
                     // Drawn white and 2 pixels wide, scaled by ratio like the polygons.
                     using (Pen pen = new Pen(Color.White, 2))
-                        g.DrawLine(pen, (float)(cut.start.X * ratio), (float)(cut.start.Y*ratio), (float)(cut.end.X*ratio), (float)(cut.end.Y*ratio));
+                        g.DrawLine(pen, cut.start.X * ratio, cut.start.Y*ratio, cut.end.X*ratio, cut.end.Y*ratio);
                 }
                 drawCutline(p.rchild,g,ratio);
             }
