@@ -19,7 +19,6 @@ namespace directPacking
         {
             int i;
             int j;
-            double y;
             int k;
             int q = 0;
             double ymin = 32767;
@@ -29,7 +28,6 @@ namespace directPacking
             point[] p = new point[p1.point_number + p2.point_number]; 
                
             List<point> points = getPoints(p1,p2);
-            double[] sita=new double[points.Count];
              
             for (i = 0; i < points.Count; i++)
             {
@@ -48,7 +46,6 @@ namespace directPacking
             for (i = 1; i < points.Count; i++)
             {
                 j = i;
-                y = sita[i];
                 
                for (k = i + 1; k < points.Count; k++)
                   if (cmp(points, points[k], points[j])) { 
