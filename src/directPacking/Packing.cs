@@ -26,9 +26,9 @@ namespace directPacking
         /// best run is chosen.
         /// </summary>
         public event ShowProgress onStockChange;
-        public Packing(Order ordername, Stock stock_type)
+        public Packing(Order order, Stock stock_type)
         {
-            this.order = ordername;
+            this.order = order;
             this.stockType = stock_type;
         }
         /// <summary>
@@ -83,8 +83,8 @@ namespace directPacking
             double zoom = Math.Min(200.0 / p.width, 200.0 / p.height);
             Bitmap polygon = p.getBitmapNoBorder(zoom);
             g.DrawImage(polygon, 50, 250);
-            Pen whitePen = new Pen(Color.Black, 1);
-            g.DrawLine(whitePen, 400, 0, 400, 500);
+            Pen blackPen = new Pen(Color.Black, 1);
+            g.DrawLine(blackPen, 400, 0, 400, 500);
             Bitmap stockMap = stock.getbitmap(550, 550, Color.Honeydew);
             // Centres the stock map in the right-hand area, which is 600 wide from x = 400 and 500
             // high.
@@ -92,7 +92,7 @@ namespace directPacking
             a.Dispose();
             polygon.Dispose();
             stockMap.Dispose();
-            whitePen.Dispose();
+            blackPen.Dispose();
             g.Dispose();
             return result;
         }
