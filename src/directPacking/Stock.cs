@@ -212,15 +212,11 @@ namespace directPacking
             // The tree is drawn from a copy, so any change that drawing makes to nodes leaves this
             // sheet's own cut tree as it was.
             ctree.root = this.cutTree.getCopy();
-            //图片中号字体
-            Font font = new Font("宋体", 40, FontStyle.Regular);
-
             //绘制树图片
             ctree.draw(g, ratio, -this.L);
 
             //粗体重绘新母片
             g.DrawRectangle(new Pen(Color.Green, 3), X * ratio, Y * ratio, Width * ratio, Height * ratio);
-            font.Dispose();
         }
 
         //画出素材块(指定颜色)
@@ -234,15 +230,11 @@ namespace directPacking
             //复制一棵切割树
             cuttingTree ctree = new cuttingTree();
             ctree.root = this.cutTree.getCopy();
-            //图片中号字体
-            Font font = new Font("宋体", 40, FontStyle.Regular);
-
             //绘制树图片
             ctree.draw(g, ratio, -this.L);
 
             //粗体重绘新母片
             g.DrawRectangle(new Pen(Color.Green, 3), X * ratio, Y * ratio, Width * ratio, Height * ratio);
-            font.Dispose();
         }
 
         //画出切割线
